@@ -1,0 +1,13 @@
+namespace LED_Board_Image_Generator
+{
+    using System.Windows;
+    using System.Windows.Controls;
+    using System.Xml.Serialization;
+
+    /// <summary>
+    /// Interaction logic for App.xaml
+    /// </summary>
+    public partial class App : Application
+    {
+    }
+}

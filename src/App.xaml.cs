@@ -1,0 +1,13 @@
+using System.Windows;
+using System.Windows.Controls;
+using System.Xml.Serialization;
+
+namespace LED_Board_Image_Generator
+{
+    /// <summary>
+    /// Interaction logic for App.xaml
+    /// </summary>
+    public partial class App : System.Windows.Application
+    {
+    }
+}

@@ -7,18 +7,13 @@ namespace LED_Board_Image_Generator;
 /// One output section. Raises change notices for width and range so the grid shows the recomputed
 /// cabinets.
 /// </summary>
-public class RowData : INotifyPropertyChanged
+public partial class RowData : INotifyPropertyChanged
 {
     private int _pixelWidth;
 
     private int _fromCabinet;
     private int _toCabinet;
 
-    public int Slot { get; set; }
-    /// <summary>
-    /// Set by Quick Config but not used when images are drawn.
-    /// </summary>
-    public Color ColorZahl { get; set; }
     public int PixelWidth
     {
         get => _pixelWidth;

@@ -299,8 +299,8 @@ public partial class MainWindow : Window
         // Neue Zeile zur ObservableCollection hinzufügen
         _dataGridItems.Add(newRow);
 
-        // Neue Spalte zum Bildexport (Slot 2 und aufwärts)
-        AddSlotColumn(_nextSlot);
+        // Neue Spalte zum Bildexport für den Slot der neuen Zeile
+        AddSlotColumn(newRow.Slot);
         // Renumbers sections 1..n so _nextSlot is Count + 1 again after deletions.
         UpdateSlotNumbers();
     }
@@ -337,8 +337,7 @@ public partial class MainWindow : Window
     }
 
     /// <summary>
-    /// Rebuilds the columns as "Slot 1".."Slot k" where k is the number of data rows, not sections,
-    /// and clears any values.
+    /// Rebuilds the columns as "Slot 1".."Slot n", one per section, and clears any values.
     /// </summary>
     private void UpdateImportGridColumns()
     {
@@ -346,7 +345,7 @@ public partial class MainWindow : Window
         var currentColumns = new List<string>();
         var columnIndex    = 1;
 
-        foreach (DataRow row in ImportGrid.Rows)
+        foreach (var item in _dataGridItems)
         {
             currentColumns.Add($"Slot {columnIndex++}");
         }
@@ -951,7 +950,7 @@ public partial class MainWindow : Window
 
         if (saveFileDialog.ShowDialog() == true)
         {
-            var appConfig = new AppConfig
+            var appConfig = new global::AppConfig
             {
                 DataGridItems = _dataGridItems.ToList(),
                 SlotColors    = _slotColor.ToList(),  // Umwandlung in eine serialisierbare Liste
@@ -969,7 +968,7 @@ public partial class MainWindow : Window
                 ToggleLong               = ToggleLong.IsChecked ?? false
             };
 
-            var xmlSerializer = new XmlSerializer(typeof(AppConfig));
+            var xmlSerializer = new XmlSerializer(typeof(global::AppConfig));
             using (var writer = new FileStream(saveFileDialog.FileName, FileMode.Create))
             {
                 xmlSerializer.Serialize(writer, appConfig);
@@ -988,10 +987,10 @@ public partial class MainWindow : Window
 
         if (openFileDialog.ShowDialog() == true)
         {
-            var xmlSerializer = new XmlSerializer(typeof(AppConfig));
+            var xmlSerializer = new XmlSerializer(typeof(global::AppConfig));
             using (var reader = new FileStream(openFileDialog.FileName, FileMode.Open))
             {
-                var appConfig = (AppConfig)xmlSerializer.Deserialize(reader);
+                var appConfig = (global::AppConfig)xmlSerializer.Deserialize(reader);
 
                 // Lade die DataGrid-Daten zurück
                 _dataGridItems.Clear();

@@ -196,6 +196,7 @@ namespace LED_Board_Image_Generator
             // Expanding raises Folder_Expanded, which may fill the placeholder, so the children
             // are cleared and rebuilt below to get items this walk can select.
             parent.IsExpanded = true; // Manuell expandieren
+            var found = false;
 
             try
             {
@@ -209,19 +210,18 @@ namespace LED_Board_Image_Generator
                     subItem.Expanded += Folder_Expanded;
                     parent.Items.Add(subItem);
 
-                    // Stops at the first exact match; the match is selected and scrolled into
-                    // view.
-                    if (targetPath.Equals(dir, StringComparison.OrdinalIgnoreCase))
+                    // The first exact match is selected and scrolled into view; the folders after
+                    // it are still added.
+                    if (!found && targetPath.Equals(dir, StringComparison.OrdinalIgnoreCase))
                     {
                         subItem.IsSelected = true;
                         subItem.BringIntoView();
-                        return true;
+                        found = true;
                     }
 
-                    if (targetPath.StartsWith(dir, StringComparison.OrdinalIgnoreCase))
+                    if (!found && targetPath.StartsWith(dir, StringComparison.OrdinalIgnoreCase))
                     {
-                        if (TryExpandToPath(subItem, targetPath))
-                            return true;
+                        found = TryExpandToPath(subItem, targetPath);
                     }
                 }
             }
@@ -230,8 +230,8 @@ namespace LED_Board_Image_Generator
                 // Zugriff verweigert – ignorieren
             }
 
-            // Also reached when a folder can't be read, leaving the walk short of the target.
-            return false;
+            // Also false when a folder can't be read, leaving the walk short of the target.
+            return found;
         }
     }
 }

@@ -220,14 +220,17 @@ public partial class MainWindow : Window
         startCabinet = Math.Min(startCabinet, maxCabinetCount); // StartCabinet begrenzen
 
         // Gleichmässige Verteilung der Cabinets
-        var cabinetsPerSlot = (int)Math.Ceiling((double)maxCabinetCount / totalSlots);         // n
+        var cabinetsPerSlot = maxCabinetCount / totalSlots;         // n
+        // The first zones take one cabinet more each until the remainder is used up, e.g. 5 cabinets
+        // over 4 zones gives 2, 1, 1, 1.
+        var extraCabinets = maxCabinetCount % totalSlots;
         var currentCabinetStart = startCabinet;
 
         foreach (var slot in _slotColor)
         {
             // Grenzen der Slotnummer berechnen
             slot.FromCabinet = currentCabinetStart;
-            slot.ToCabinet = Math.Min(currentCabinetStart + cabinetsPerSlot - 1, maxCabinetCount);
+            slot.ToCabinet = Math.Min(currentCabinetStart + cabinetsPerSlot - 1 + (extraCabinets-- > 0 ? 1 : 0), maxCabinetCount);
 
             // Startvalue für den nächsten Slot anpassen
             currentCabinetStart = slot.ToCabinet + 1;
@@ -235,8 +238,8 @@ public partial class MainWindow : Window
             // Falls keine weiteren Cabinets vorhanden sind, Loop beenden
             if (currentCabinetStart > maxCabinetCount)
             {
-                // Zones after this point keep their old ranges, e.g. 5 cabinets over 4 zones gives
-                // 2, 2, 1 and the fourth zone is not set.
+                // Only with more zones than cabinets: the zones after this point keep their old
+                // ranges.
                 break;
             }
         }
@@ -299,10 +302,10 @@ public partial class MainWindow : Window
         // Neue Zeile zur ObservableCollection hinzufügen
         _dataGridItems.Add(newRow);
 
-        // Neue Spalte zum Bildexport für den Slot der neuen Zeile
-        AddSlotColumn(newRow.Slot);
         // Renumbers sections 1..n so _nextSlot is Count + 1 again after deletions.
         UpdateSlotNumbers();
+        // Neue Spalte zum Bildexport für den Slot der neuen Zeile
+        AddSlotColumn(newRow.Slot);
     }
 
     private void AddSlotColumn(int slotNumber)
@@ -622,27 +625,27 @@ public partial class MainWindow : Window
             var dy = tileY;
             
          // Pen for drawing grid lines
-            var gridPen = new Pen(Color.White, 1);
+            using var gridPen = new Pen(Color.White, 1);
             // Vertical lines
-            for (var x = dx; x < width; x += dx)
+            for (var x = dx; dx > 0 && x < width; x += dx)
             {
                 graphics.DrawLine(gridPen, x, 0, x, height);
             }
     
             // Horizontal lines
-            for (var y = dy; y < height; y += dy)
+            for (var y = dy; dy > 0 && y < height; y += dy)
             {
                 graphics.DrawLine(gridPen, 0, y, width, y);
             }
 
             // Diagonale Linien von links unten nach rechts oben & links oben nach rechts unten
-            Pen diagonalPen = new Pen(Color.FromArgb(255, 0,255,0), 1);
+            using Pen diagonalPen = new Pen(Color.FromArgb(255, 0,255,0), 1);
             graphics.DrawLine(diagonalPen, 0, 0, width, height);  // Links oben nach rechts unten
             graphics.DrawLine(diagonalPen, width, 0, 0, height);  // Rechts oben nach links unten
             
             
             // Zeichnen des mittleren Kreises mit 85% der Höhe
-            var circlePen = new Pen(Color.FromArgb(255, 0,255,255), 1);
+            using var circlePen = new Pen(Color.FromArgb(255, 0,255,255), 1);
             // Used as the diameter: the circle is 85% of the height, centred, e.g. 128 px gives
             // 108 px at offset 10.
             var circleRadius = (int)(height*0.85);                           // 85% der Höhe
@@ -653,20 +656,21 @@ public partial class MainWindow : Window
     
 
             // Draw cabinet number with black border and colored fill
-            var font = new Font("Arial", Convert.ToInt16(FontSizeInput.Text), System.Drawing.FontStyle.Bold);
+            using var font = new Font("Arial", Convert.ToInt16(FontSizeInput.Text), System.Drawing.FontStyle.Bold);
             var text = cabinetNumber.ToString();
 
             // Zur Nummernfarben ZugriffC
-            var fillBrush = GetBrushForCabinetNumber(cabinetNumber);
+            using var fillBrush = GetBrushForCabinetNumber(cabinetNumber);
 
             // Create a GraphicsPath for the text
             using (var path = new GraphicsPath())
+            using (var format = new StringFormat { Alignment = StringAlignment.Center, LineAlignment = StringAlignment.Center })
             {
                 path.AddString(text, font.FontFamily, (int)font.Style, font.Size, new RectangleF(0, 0, width, height),
-                               new StringFormat { Alignment = StringAlignment.Center, LineAlignment = StringAlignment.Center });
+                               format);
 
                 // Draw the black border
-                var borderPen = new Pen(Color.Black, 2);
+                using var borderPen = new Pen(Color.Black, 2);
                 graphics.DrawPath(borderPen, path);
 
                 // Fill the path with the slot color
@@ -674,7 +678,7 @@ public partial class MainWindow : Window
             }
 
             // Roten Rand um das Rechteck
-            Pen borderPenRed = new Pen(Color.Red, 1);
+            using Pen borderPenRed = new Pen(Color.Red, 1);
             // Inset by one so the right and bottom edges fall inside the bitmap.
             graphics.DrawRectangle(borderPenRed, 0, 0, width - 1, height - 1);
         }
@@ -827,8 +831,11 @@ public partial class MainWindow : Window
             return;
         }
 
-        // Throws if the box is empty; the TextChanged handler checks before calling.
-        var cabinetWidth   = double.Parse(CabinetWidthInput.Text);
+        // An empty box leaves the ranges as they are.
+        if (!double.TryParse(CabinetWidthInput.Text, out var cabinetWidth))
+        {
+            return;
+        }
         var currentCabinet = 1;
         var cumulativePixelWidth =0;
         
@@ -860,6 +867,16 @@ public partial class MainWindow : Window
     {
         if (_dataGridItems.Count() == 0)
         {
+            return;
+        }
+
+        // Empty boxes or a size of 0 would throw while drawing, so nothing is generated.
+        if (!int.TryParse(CabinetWidthInput.Text, out var cabinetWidth) || cabinetWidth <= 0 ||
+            !int.TryParse(CabinetHeightInput.Text, out var cabinetHeight) || cabinetHeight <= 0 ||
+            !short.TryParse(TileWidthInput.Text, out _) || !short.TryParse(TileHeightInput.Text, out _) ||
+            !short.TryParse(FontSizeInput.Text, out var fontSize) || fontSize <= 0)
+        {
+            new CustomMessageBox("Nothing was generated!" + "\n" + "Please fix settings and retry!", "OK!").ShowDialog();
             return;
         }
         
@@ -1121,6 +1138,15 @@ public partial class MainWindow : Window
         // Show the popup and check if the user clicked OK
         if (customPopup.ShowDialog() == true)
         {
+            // Empty fields or a section count of 0 would throw below, so the grids are left as they are.
+            if (!int.TryParse(customPopup.CabinetSumme.Text, out _) || !int.TryParse(customPopup.CabinetWizX.Text, out _) ||
+                !int.TryParse(customPopup.SlotSumme.Text, out var sections) || sections == 0 ||
+                !int.TryParse(customPopup.Abschnitte.Text, out _))
+            {
+                new CustomMessageBox("Please fix settings and retry!", "OK!").ShowDialog();
+                return;
+            }
+
             // Update the textboxes with the values from the popup
             CabinetWidthInput.Text = customPopup.CabinetWizX.Text;
             CabinetHeightInput.Text = customPopup.CabinetWizY.Text;
@@ -1129,7 +1155,7 @@ public partial class MainWindow : Window
             var slotSumme = Convert.ToInt32(customPopup.SlotSumme.Text);
 
             // Integer division: the remainder pixels are dropped, e.g. 10 panels of 128 px over 3
-            // sections gives 426 each, 2 px lost. A section count of 0 throws.
+            // sections gives 426 each, 2 px lost.
             var slotValue = (panelCount*panelX)/slotSumme;
 
             var slotColors = Convert.ToInt32(customPopup.Abschnitte.Text);

@@ -7,7 +7,7 @@ namespace LED_Board_Image_Generator
     /// <summary>
     /// Interaction logic for App.xaml
     /// </summary>
-    public partial class App : System.Windows.Application
+    public partial class App : Application
     {
     }
 }

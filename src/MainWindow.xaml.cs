@@ -47,7 +47,7 @@ public partial class MainWindow : Window
     /// <summary>
     /// Next slot number for a new colour zone; UpdateSlotNumbersColor resets it to Count + 1.
     /// </summary>
-    private int                                _nextSlot2 = 1;
+    private int                                _nextColorSlot = 1;
     /// <summary>
     /// Set by "Overwrite All" in GetUniqueFilePath and cleared after each generate run, so the
     /// choice lasts for one run only.
@@ -259,7 +259,7 @@ public partial class MainWindow : Window
             item.Slot = slotNumber++;
         }
 
-        _nextSlot2 = slotNumber;
+        _nextColorSlot = slotNumber;
     }
  
     /// <summary>
@@ -367,7 +367,7 @@ public partial class MainWindow : Window
         // Neue Zeile hinzufügen mit neuer Slot-Nummer und Standardfarbe (z.B. Gelb)
         var hexColor = "#FFFFFF00"; // Standardfarbe in ARGB-Hex
         // Default yellow; ranges for every zone are recomputed straight after.
-        _slotColor.Add(new CabinetColor { Slot = _nextSlot2++, ColorZahl = ParseARGB(hexColor) });
+        _slotColor.Add(new CabinetColor { Slot = _nextColorSlot++, ColorZahl = ParseARGB(hexColor) });
 
         UpdateSlotNumbersColor(1);
     }
@@ -404,7 +404,7 @@ public partial class MainWindow : Window
     private string GenerateImages(bool   bgBlack,
                                   int    tilex,
                                   int    tiley,
-                                  string argw,
+                                  string argb,
                                   string addon,
                                   string folderPath)
     {
@@ -464,7 +464,7 @@ public partial class MainWindow : Window
                     var x = i * cabinetWidth;
                     if (addon != "")
                     {
-                        using (Bitmap cabinet = CreateCabinetImage(cabinetWidth, cabinetHeight, ParseARGB(argw)))
+                        using (Bitmap cabinet = CreateCabinetImage(cabinetWidth, cabinetHeight, ParseARGB(argb)))
                         {
                             graphics.DrawImage(cabinet, new Rectangle(x, 0, cabinetWidth, cabinetHeight));
                         }
@@ -529,7 +529,7 @@ public partial class MainWindow : Window
                                                               $"\nwill not be saved and skipped)", "OK");
                         if (messageBox.ShowDialog() == true)
                         {
-                            AddImageToSlot("# Slot Pixel Error - No Image saved #", int.Parse(slotString));
+                            AddImageToSlot("# Slot Pixel Error - No Image saved #", slotNumber);
                             return "slot_image_error";
                         }
                     }
@@ -546,7 +546,7 @@ public partial class MainWindow : Window
                         slotBitmap.Save(slotPath, ImageFormat.Png);
                         // Stores the name actually written, with any _vN suffix and without its
                         // extension.
-                        AddImageToSlot(fileName ?? "", int.Parse(slotString));
+                        AddImageToSlot(fileName ?? "", slotNumber);
                     }
                     xOffset += row.PixelWidth;
                 }
@@ -555,7 +555,7 @@ public partial class MainWindow : Window
         return "ok";
     }
 
-    // C# Code to copy import grid to clipboard
+    // Copy import grid to clipboard
     private void CopyImportGridToClipboard()
     {
         if(ImportGrid == null || ImportGrid.Rows.Count == 0) return;
@@ -646,20 +646,20 @@ public partial class MainWindow : Window
             
             // Zeichnen des mittleren Kreises mit 85% der Höhe
             using var circlePen = new Pen(Color.FromArgb(255, 0,255,255), 1);
-            // Used as the diameter: the circle is 85% of the height, centred, e.g. 128 px gives
+            // The circle is 85% of the height and centred, e.g. 128 px gives
             // 108 px at offset 10.
-            var circleRadius = (int)(height*0.85);                           // 85% der Höhe
-            var circleX = (width - circleRadius) / 2;             // X-Position
-            var circleY = (height - circleRadius) / 2;              // Y-Position
+            var circleDiameter = (int)(height*0.85);                           // 85% der Höhe
+            var circleX = (width - circleDiameter) / 2;             // X-Position
+            var circleY = (height - circleDiameter) / 2;              // Y-Position
 
-            graphics.DrawEllipse(circlePen, circleX, circleY, circleRadius, circleRadius);
+            graphics.DrawEllipse(circlePen, circleX, circleY, circleDiameter, circleDiameter);
     
 
             // Draw cabinet number with black border and colored fill
             using var font = new Font("Arial", Convert.ToInt16(FontSizeInput.Text), System.Drawing.FontStyle.Bold);
             var text = cabinetNumber.ToString();
 
-            // Zur Nummernfarben ZugriffC
+            // Zur Nummernfarben Zugriff
             using var fillBrush = GetBrushForCabinetNumber(cabinetNumber);
 
             // Create a GraphicsPath for the text
@@ -691,7 +691,7 @@ public partial class MainWindow : Window
     /// </summary>
     private Color ParseARGB(string argb)
     {
-        // C# Regex to check ARGB format #AARRGGBB
+        // Regex to check ARGB format #AARRGGBB
         string pattern = @"^#([A-Fa-f0-9]{8})$";
 
         if (Regex.IsMatch(argb, pattern))
